@@ -1,0 +1,43 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+
+public class moneyShow : NumberShowWithAnim {
+
+	public enum moneyType
+	{
+		money,
+	}
+
+	public moneyType _moneyType;
+
+	public override void OnEnable()
+	{
+		base.OnEnable ();
+	}
+	//停止计时
+	public override void OnDisable()
+	{
+		base.OnDisable ();
+	}
+
+	public override IEnumerator DoUpdate()
+	{
+		// Shows the current money at once, then polls every half second.
+		FreashCoins(Main.Sington().GetUserData().money);
+		while (true)
+		{
+			if (TimeManager.scale == 0f)
+			{
+				// WaitForSeconds uses scaled time and would never finish while paused, so real
+				// time is used.
+				yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(0.5f));
+			}
+			else
+			{
+				yield return new WaitForSeconds(0.5f);
+			}
+			FreashCoins(Main.Sington().GetUserData().money);
+		}
+	}
+}
