@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Cargocontrol : MonoBehaviour
+{
+    public float height = 1;
+}

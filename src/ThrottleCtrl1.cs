@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The d-pad throttle control; OilUseCheck only looks for it.
+/// </summary>
+public class ThrottleCtrl1 : MonoBehaviour
+{
+}
