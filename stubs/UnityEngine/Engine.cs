@@ -375,7 +375,18 @@ namespace UnityEngine
             return list;
         }
 
+        static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+
         static MethodInfo FindMethod(Type type, string name, bool withArgument)
+        {
+            string key = type.FullName + "." + name + withArgument;
+            MethodInfo found;
+            if (!methods.TryGetValue(key, out found))
+                methods[key] = found = SearchMethod(type, name, withArgument);
+            return found;
+        }
+
+        static MethodInfo SearchMethod(Type type, string name, bool withArgument)
         {
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
@@ -387,7 +398,7 @@ namespace UnityEngine
                         return m;
                 }
             }
-            return withArgument ? FindMethod(type, name, false) : null;
+            return withArgument ? SearchMethod(type, name, false) : null;
         }
 
         /// <summary>Calls a method by name whatever its access; the argument is passed when it takes one.</summary>
