@@ -51,12 +51,12 @@ public class SplashScreen : MonoBehaviour {
             // One copy of the template image per entry; each copy fades in and holds in turn.
             Image logoItem = CopyObj(splashImage.gameObject, splashImage.transform.parent).GetComponent<Image>();
             logoItem.sprite = splashAnims[i].splashSprite;
+            lastLogo = logoItem;
             // Starts fully transparent so the DOColor tween fades in from clear.
             logoItem.color = Color.clear;
            Tween showlogo = logoItem.DOColor(Color.white, splashAnims[i].showDuration);
            // Grows 10% over show+keep+hide; with all three at 0.5 the scale runs 1.5 seconds.
            Tween logoScale= logoItem.transform.DOScale(logoItem.transform.localScale * 1.1f, splashAnims[i].showDuration + splashAnims[i].keepDuration + splashAnims[i].hideDuration);
-          Tween hideLogo=  logoItem.DOColor(Color.clear, splashAnims[i].hideDuration);
             single.Append(showlogo);
             single.AppendInterval(splashAnims[i].keepDuration);
             if (splashAnims[i].useScale)
