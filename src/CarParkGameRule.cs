@@ -275,8 +275,7 @@ public class CarParkGameRule : MonoBehaviour
         {
             if (!EditorLevel)
             {
-                // Stops the countdown while won, failed or paused. iswin is set only in ShowWinUI,
-                // after the delay that follows MissionComplete.
+                // Stops the countdown while won, failed or paused. iswin is set on MissionComplete.
                 if (time > 0 && !iswin && !isFail && !isPause)
                 {
                     time -= Time.deltaTime;
@@ -359,7 +358,7 @@ public class CarParkGameRule : MonoBehaviour
 
     void ShowGoodLoseOver()
     {
-        if (nowGoods == 0)
+        if (nowGoods == 0 && !isFail)
         {
             isFail = true;
             uiCtrl.ShowInfo("All the goods lost!");
@@ -428,6 +427,7 @@ public class CarParkGameRule : MonoBehaviour
     void MissionComplete(NotificationCenter.Notification note)
     {
         notIngame = false;
+        iswin = true;
 
         TimeManager.scale = 0.5f;
         MasterAudio.StopAllPlaylists();
@@ -505,7 +505,8 @@ public class CarParkGameRule : MonoBehaviour
                 Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars = starnum;
             }
             // Unlocks the next level on every win, whatever the star count.
-            Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok = true;
+            if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) != null)
+                Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok = true;
             uiCtrl.SetWinInfo(extraMoney,
                 (int)(time * Main.Sington().GetNowLevelData(level).exmoney),
                 "x" + extraStar + "    x" + Main.Sington().GetNowLevelData(level).money,
@@ -619,6 +620,7 @@ public class CarParkGameRule : MonoBehaviour
     {
         // No next level returns to Cover. A next level in another scene goes to SceneSelect
         // without advancing nowlevel.
+        TimeManager.scale = 1;
         if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) == null)
         {
             Loading.LoadScene("Cover", "Loading");
