@@ -65,7 +65,7 @@ public class BusParkMission : MonoBehaviour {
             }
         }
         Destroy(transform.parent.gameObject);
-        UITween.HideTween("OpenBusDoor2");
+        UITween.HideTween("OpenBusDoor");
         NotificationCenter.DefaultCenter.PostNotification(this, "BusPeopleGoInOver");
 	}
 }

@@ -293,7 +293,7 @@ public class LevelPlayTests : GameTest
         Run(2);
         Assert.True(men[1].walkToTarget);
         Run(20);
-        Assert.False(stop);
+        Assert.False(stop || Shown("OpenBusDoor"));
         Assert.All(men, m => Assert.False(m));
         Assert.True(rule.currentVehicleType.canControl);
         Assert.Equal("Camera1", rule.followCamera.cameraName);
