@@ -635,7 +635,7 @@ public class CarParkGameRule : MonoBehaviour
 
     public void ChangeVehicle(VehicleType vehicleType, bool isCraneControl, float cameraDelay)
     {
-        VehicleType targetVehicle = VehicleType.GetVehicle(vehicleType);
+        VehicleType targetVehicle = VehicleType.GetVehicle(vehicleType, true);
         if (targetVehicle == null)
         {
             Debug.LogError("Can not find Target Vehicle");
