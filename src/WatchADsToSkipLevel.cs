@@ -25,6 +25,7 @@ public class WatchADsToSkipLevel : MonoBehaviour
         // With no next level, returns to the cover scene instead of skipping.
         if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) == null)
         {
+            TimeManager.scale = 1.0f;
             Loading.LoadScene("Cover", "Loading");
         }
         else

@@ -35,7 +35,9 @@ public class moneyShow : NumberShowWithAnim {
 			}
 			else
 			{
-				yield return new WaitForSeconds(0.5f);
+				// Counted each frame, so a pause that starts during the wait switches it to real time.
+				for (float t = 0; t < 0.5f; t += TimeManager.scale == 0f ? Time.unscaledDeltaTime : Time.deltaTime)
+					yield return null;
 			}
 			FreashCoins(Main.Sington().GetUserData().money);
 		}
