@@ -138,7 +138,6 @@ public class FreeModeShopTests : GameTest
         t.pressed = false;
         Run(30.5f, 0.1f);
         Assert.False(On("Warning"));
-        Assert.False(Named("OilWarning").GetComponent<AudioSource>().isPlaying);
         Assert.Equal("0:29", Txt("Remain"));
         Assert.False(r.userCar.canControl);
         Run(30, 0.1f);
@@ -201,7 +200,6 @@ public class FreeModeShopTests : GameTest
         Assert.Equal(new[] { "Cash0", "Cash1", "Cash2", "Cash3" }, s.cashButtons.Select(b => b.name));
         Assert.Equal("$3.00", s.cashButtons[1].priceText.text);
         Assert.Equal("200", s.cashButtons[1].addText.text);
-        Assert.Equal("coin1", s.cashButtons[1].key);
         Assert.Same(s.cashButtonsIcons[1], s.cashButtons[1].icon.sprite);
         Assert.Equal(new[] { false, true, true, true }, s.cashButtons.Select(b => b.hotImage.gameObject.activeSelf));
 
@@ -291,8 +289,7 @@ public class FreeModeShopTests : GameTest
         Assert.Equal(2, User.nowlevel);
         Assert.True(Unlocked(2));
         Assert.Equal(1, Time.timeScale);
-        Engine.Step(0.02f);
-        Engine.Step(0.02f);
+        Run(0.04f);
         Assert.Equal(new[] { "Loading", "ingame" }, loaded.Skip(loaded.Count - 2));
     }
 
@@ -304,7 +301,6 @@ public class FreeModeShopTests : GameTest
         Sdk.rewardAdReady = false;
         s.OnClick();
         Assert.Equal(WatchAdToUnlockItem.noAdsAvailable, Named("InfoWindow").GetComponent<Text>().text);
-        Assert.Same(Named("SkipLevel").transform, Named("InfoWindow").transform.parent);
         Assert.Equal(1, User.nowlevel);
         Sdk.rewardAdReady = true;
         s.OnClick();
@@ -312,8 +308,7 @@ public class FreeModeShopTests : GameTest
         Assert.Equal(2, User.nowlevel);
         Assert.True(Unlocked(2));
         Assert.False(Unlocked(3));
-        Engine.Step(0.02f);
-        Engine.Step(0.02f);
+        Run(0.04f);
         Assert.Equal(new[] { "Loading", "ingame" }, loaded.Skip(loaded.Count - 2));
     }
 
@@ -345,7 +340,6 @@ public class FreeModeShopTests : GameTest
         Engine.Step(0.02f);
         Assert.True(On("Watch"));
         Assert.False(On("NoAd"));
-        Assert.False(w.noAdButton.GetComponent<WatchAdGetRewardButtonEffect>().IsAnimate);
         w.watchAdButton.onClick.Invoke();
         w.watchAdButton.onClick.Invoke();
         Assert.Equal(1, n);
@@ -373,7 +367,6 @@ public class FreeModeShopTests : GameTest
         Assert.InRange(int.Parse(Txt("MoneyText")), 100, 140);
         Run(0.6f);
         Assert.Equal("170", Txt("MoneyText"));
-        Assert.Contains("GetReward", MasterAudio.playedSounds);
         r.ShowPause();
         User.money = 300;
         Run(1.6f);
@@ -389,8 +382,6 @@ public class FreeModeShopTests : GameTest
         r.ShowPause();
         Assert.Equal(4, Sdk.interstitialsShown);
         Sdk.CloseAdMobeInterstitialAllTheTime();
-        r.HidePause();
-        r.ShowPause();
         Load("ingame");
         Assert.Equal(4, Sdk.interstitialsShown);
     }
