@@ -60,8 +60,7 @@ public class FreeModePopPanel : SDKComponent {
 
 	public override void BuySucceeded ()
 	{
-		// Stores the unlock flag before the panel refreshes; CheckFreeModeIsUnlock reads
-		// GameConfiguration, not this key.
+		// Stores the unlock flag (the key GameConfiguration reads) before the panel refreshes.
 		PlayerPrefs.SetInt (ModeInfo.GetSington ().FreeModeIsUnLock, 1);	
 
 		HideFreePanel ();
