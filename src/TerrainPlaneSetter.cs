@@ -78,9 +78,9 @@ public class TerrainPlaneSetter : MonoBehaviour
         // One heightmap sample step in local units. For example, a size of 1000 with a resolution
         // of 513 gives about 1.95 per index. Height is stored normalized 0 to 1, so the y unit is
         // the full terrain height.
-        targetUnit.x = targetTerrain.terrainData.size.x / targetTerrain.terrainData.heightmapResolution;
+        targetUnit.x = targetTerrain.terrainData.size.x / (targetTerrain.terrainData.heightmapResolution - 1);
         targetUnit.y = targetTerrain.terrainData.size.y;
-        targetUnit.z = targetTerrain.terrainData.size.z / targetTerrain.terrainData.heightmapResolution;       
+        targetUnit.z = targetTerrain.terrainData.size.z / (targetTerrain.terrainData.heightmapResolution - 1);       
     }
 
     /// <summary>

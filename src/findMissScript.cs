@@ -25,7 +25,7 @@ public Transform gameobj;
 		MonoBehaviour[] all = gameobj.GetComponents<MonoBehaviour> ();
 		//log
 		for (int j = 0; j < all.Length; j++) {
-						print (all);		
+						print (all[j]);		
 		}
 
 
