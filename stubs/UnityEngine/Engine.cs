@@ -86,7 +86,6 @@ namespace UnityEngine
                     if (!go.asset && go.transform.parent == null && !go.transform.root.gameObject.kept)
                         DestroyNow(go);
                 Application.loadedLevelName = name;
-                Application.loadedLevel = sceneNames.IndexOf(name);
             }
             Build(scenes[name]);
             if (sceneLoaded != null)
@@ -199,7 +198,6 @@ namespace UnityEngine
             Time.frameCount = 0;
             PlayerPrefs.DeleteAll();
             Application.loadedLevelName = "";
-            Application.loadedLevel = -1;
             Input.ResetAll();
             SDKManager.instance = null;
             MasterAudio.playedSounds.Clear();
@@ -455,7 +453,6 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(source.name);
             copy.tag = source.tag;
-            copy.layer = source.layer;
             copy.self = source.self;
             map[source] = copy;
             Transform st = source.transform, ct = copy.transform;

@@ -89,7 +89,6 @@ namespace UnityEngine
         internal bool asset;
         internal bool dormant;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
 
@@ -129,14 +128,6 @@ namespace UnityEngine
                 if (c is T && !c.destroyed)
                     return (T)(object)c;
             return default(T);
-        }
-
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-                if (type.IsInstanceOfType(c) && !c.destroyed)
-                    return c;
-            return null;
         }
 
         public T[] GetComponents<T>()
@@ -256,7 +247,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
@@ -280,8 +270,6 @@ namespace UnityEngine
                     Engine.Call(this, value ? "OnEnable" : "OnDisable", null, false);
             }
         }
-
-        public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -307,11 +295,6 @@ namespace UnityEngine
         public void CancelInvoke()
         {
             Engine.invokes.RemoveAll(i => i.owner == this);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.invokes.Exists(i => i.owner == this && i.method == methodName);
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -340,13 +323,6 @@ namespace UnityEngine
         {
             foreach (Coroutine c in Engine.coroutines)
                 if (c.owner == this && c.methodName == methodName)
-                    c.done = true;
-        }
-
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in Engine.coroutines)
-                if (c.owner == this)
                     c.done = true;
         }
 

@@ -47,11 +47,8 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
         public static float GetFloat(string key, float defaultValue = 0) { return Get(key, defaultValue); }
-        public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
         public static void SetInt(string key, int value) { values[key] = value; }
         public static void SetFloat(string key, float value) { values[key] = value; }
-        public static void SetString(string key, string value) { values[key] = value; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteAll() { values.Clear(); }
     }
 
@@ -102,7 +99,6 @@ namespace UnityEngine
     public static class Application
     {
         public static string loadedLevelName = "";
-        public static int loadedLevel = -1;
 
         static string Known(object scene)
         {
@@ -154,7 +150,6 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width = 1280;
-        public static int height = 720;
     }
 
     public static class GUILayout
