@@ -418,6 +418,33 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>As Unity's serializer does, a script's serialized strings, arrays, lists and plain
+        /// serializable objects are never null: empty ones are made.</summary>
+        internal static void FillSerialized(object target, int depth)
+        {
+            for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    Type ft = f.FieldType;
+                    if (f.GetValue(target) != null || f.IsInitOnly || (!f.IsPublic && !f.IsDefined(typeof(SerializeField))))
+                        continue;
+                    if (ft == typeof(string))
+                        f.SetValue(target, "");
+                    else if (ft.IsArray && ft.GetArrayRank() == 1)
+                        f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+                        f.SetValue(target, Activator.CreateInstance(ft));
+                    else if (ft.IsClass && ft.IsSerializable && !typeof(Delegate).IsAssignableFrom(ft) && !typeof(Object).IsAssignableFrom(ft) && depth < 7)
+                    {
+                        object value = Activator.CreateInstance(ft, true);
+                        FillSerialized(value, depth + 1);
+                        f.SetValue(target, value);
+                    }
+                }
+            }
+        }
+
         /// <summary>Copies a whole hierarchy; references inside it point at the copies, others stay.</summary>
         internal static Object Copy(Object original, Vector3? position, Quaternion? rotation, Transform parent)
         {
@@ -523,7 +550,7 @@ namespace UnityEngine
             }
             if (value.GetType().IsValueType)
                 return value;
-            if (value.GetType().IsDefined(typeof(SerializableAttribute)))
+            if (value.GetType().IsSerializable)
             {
                 object n = Activator.CreateInstance(value.GetType(), true);
                 CopyFields(value, n, map);

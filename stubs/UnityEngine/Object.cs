@@ -114,6 +114,8 @@ namespace UnityEngine
         {
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
+            if (c is MonoBehaviour)
+                Engine.FillSerialized(c, 0);
             components.Add(c);
             if (!dormant && activeInHierarchy)
                 Engine.Awaken(c);
