@@ -2,8 +2,10 @@
 // (a name or build index; default 0, the splash) and runs frames for that many seconds of real time,
 // printing each scene it loads, what the game logs, and what the level reaches.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Program
 {
@@ -19,9 +21,18 @@ public static class Program
         else
             Application.LoadLevel(scene);
         bool placed = false, failed = false, won = false;
+        List<Image> logos = new List<Image>();
         for (float t = 0; t < seconds; t += 0.02f)
         {
             Engine.Step(0.02f);
+            foreach (Image logo in UnityEngine.Object.FindObjectsOfType<Image>())
+            {
+                if (logo.sprite != null && logo.color.a >= 1 && !logos.Contains(logo))
+                {
+                    logos.Add(logo);
+                    Console.WriteLine("[host] logo " + logo.sprite.name + " shown");
+                }
+            }
             CarParkGameRule rule = UnityEngine.Object.FindObjectOfType<CarParkGameRule>();
             if (rule == null)
                 continue;
