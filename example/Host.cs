@@ -34,7 +34,13 @@ public static class Host
         Engine.RegisterPrefab("Effect/Checkpoint", () => Obj("CheckpointEffect"));
         Engine.RegisterPrefab("Bus/CityBus", BuildBus);
         Engine.RegisterPrefab("Bus/CraneTruck", BuildCraneTruck);
-        Engine.RegisterPrefab("Level/Level1", BuildLevel1);
+        // A level prefab for every level of the level data, all of level 1's plain layout.
+        foreach (string line in Resources.Load<TextAsset>("LevelData").text.Split('\n'))
+        {
+            string key = line.Split(',')[0];
+            if (key.StartsWith("Level"))
+                Engine.RegisterPrefab("Level/" + key, () => BuildLevel(key));
+        }
         Engine.RegisterPrefab("Level/LevelMode", BuildLevelMode);
     }
 
@@ -138,6 +144,7 @@ public static class Host
             garage.cars_ALL[i].name = "Car" + i;
             garage.cars_ALL[i].isunlcok = i == 0;
         }
+        Button("Play", garage.transform, garage.OnPlay);
     }
 
     static VehicleTypeCameraData CameraData(VehicleType type, params string[] names)
@@ -323,9 +330,9 @@ public static class Host
         Node<ChangeVehicleNode>("Drive", level, chain).targetVehicleType = busType;
     }
 
-    static GameObject BuildLevel1()
+    static GameObject BuildLevel(string name)
     {
-        GameObject level = Obj("Level1");
+        GameObject level = Obj(name);
         Add<MissionHandle>(level);
         List<MissionNode> chain = new List<MissionNode>();
         StartNodes(level.transform, chain);

@@ -13,4 +13,12 @@ public class Garage : MonoBehaviour
     }
 
     public CarInfo[] cars_ALL;
+
+    /// <summary>
+    /// Plays on: loads the player's scene, which starts the level or free mode.
+    /// </summary>
+    public void OnPlay()
+    {
+        Loading.LoadScene(Main.Sington().GetUserData().nowScene, "Loading");
+    }
 }

@@ -18,17 +18,42 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void PlayGoesToIngameTheFirstTimeThenToGarage()
+    public void PlayGoesToIngameThenThroughTheGarageToTheNextLevelAndFreeMode()
     {
         Load("Cover");
         GameConfiguration.ChangeGameMode(GameMode.Treasure_hunt);
         Click("Play");
-        Run(0.1f);
+        Run(0.5f);
         Assert.False(ModeInfo.GetSington().IsInFreeMode());
+        Find<CarParkGameRule>().userCar.transform.position = new Vector3(0, 1, 60);
+        Run(6);
+        Click("Next");
+        Run(0.1f);
+        Click("Play");
+        Run(0.5f);
+        Assert.Equal(new[] { "Cover", "Loading", "ingame", "CraneCity", "Loading", "Garage", "Loading", "ingame" }, loaded);
+        CarParkGameRule rule = Find<CarParkGameRule>();
+        Assert.NotNull(GameObject.Find("Level2(Clone)"));
+        Assert.True(rule.currentVehicleType.canControl);
+        Assert.InRange(rule.time, 119, 120);
+        Assert.Equal("1:30", rule.uiCtrl.bestTime.text);
+
         Load("Cover");
         Click("Play");
         Run(0.1f);
-        Assert.Equal(new[] { "Cover", "Loading", "ingame", "CraneCity", "Cover", "Loading", "Garage" }, loaded);
+        Click("Play");
+        Run(0.5f);
+        Assert.NotNull(GameObject.Find("Level2(Clone)"));
+
+        GameConfiguration.SetUnlockMode();
+        Load("Cover");
+        Click("TreasureHunt");
+        Run(0.1f);
+        Click("Play");
+        Run(0.5f);
+        rule = Find<CarParkGameRule>();
+        Assert.NotNull(GameObject.Find("LevelMode(Clone)"));
+        Assert.InRange(rule.time, 1.3f, 1.5f);
     }
 
     [Fact]
