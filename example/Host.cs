@@ -42,6 +42,11 @@ public static class Host
                 Engine.RegisterPrefab("Level/" + key, () => BuildLevel(key));
         }
         Engine.RegisterPrefab("Level/LevelMode", BuildLevelMode);
+        Engine.RegisterPrefab("OilAddCanvas", () => Obj("OilAddCanvas"));
+        // Road tiles: the exits each entry can turn to.
+        Engine.RegisterPrefab("RoadMapData/0Road", () => Roads("0Road", new Vector2(0, 1), new[] { 90f, 270f }, new Vector2(1, 0), new Vector2(-1, 0)));
+        Engine.RegisterPrefab("RoadMapData/90Road", () => Roads("90Road", new Vector2(1, 0), new[] { 180f }, new Vector2(0, -1)));
+        Engine.RegisterPrefab("Skin/Tree", BuildTreeSkins);
     }
 
     static GameObject Obj(string name, Transform parent = null, bool active = true)
@@ -84,6 +89,28 @@ public static class Host
         Add<UITween>(go).key = key;
         go.transform.localScale = shown ? Vector3.one : Vector3.zero;
         return go;
+    }
+
+    static GameObject Roads(string name, Vector2 entry, float[] turns, params Vector2[] exits)
+    {
+        GameObject go = Obj(name);
+        MapData data = new MapData { inMap = entry, outRotate = turns, outMap = exits };
+        Add<Map>(go).mapDatas = new MapData[] { data };
+        return go;
+    }
+
+    /// <summary>A skin set per map: a blank item and the chance to keep a placeholder.</summary>
+    static GameObject BuildTreeSkins()
+    {
+        ItemSkin set = Add<ItemSkin>(Obj("TreeSkins"));
+        set.skinList = new ItemSkinMember[2];
+        for (int i = 0; i < 2; i++)
+        {
+            set.skinList[i] = new ItemSkinMember();
+            set.skinList[i].skinList = new GameObject[] { Obj("Tree" + i, set.transform) };
+            set.skinList[i].density = i == 0 ? 1 : 0.6f;
+        }
+        return set.gameObject;
     }
 
     static VehicleType TypeAsset(string name, bool withCrane)
@@ -145,6 +172,9 @@ public static class Host
             garage.cars_ALL[i].isunlcok = i == 0;
         }
         Button("Play", garage.transform, garage.OnPlay);
+        Transform trees = Obj("Trees").transform;
+        At("TreeA", trees, 5, 0, 2).AddComponent<ItemSkin>();
+        At("TreeB", trees, -5, 0, 2).AddComponent<ItemSkin>();
     }
 
     static VehicleTypeCameraData CameraData(VehicleType type, params string[] names)
@@ -200,8 +230,12 @@ public static class Host
         Add<OilUseCheck>(throttle.gameObject).isAxisTouchButton = true;
         DirCtrl dir = Add<DirCtrl>(Obj("Direction", ui));
         dir.button = throttle;
-        dir.dButton = Add<Image>(Obj("DriveImage", ui));
-        dir.rButton = Add<Image>(Obj("ReverseImage", ui, false));
+        // Starts forward (axis 1): the reverse image shows.
+        dir.dButton = Add<Image>(Obj("DriveImage", ui, false));
+        dir.dButton.enabled = false;
+        dir.rButton = Add<Image>(Obj("ReverseImage", ui));
+        Add<Button>(dir.dButton.gameObject).onClick.AddListener(dir.OnUp);
+        Add<Button>(dir.rButton.gameObject).onClick.AddListener(dir.OnDown);
 
         // Free-mode and normal-mode parts of the screen.
         FreeModeUI modeUI = Add<FreeModeUI>(ui.gameObject);
@@ -245,13 +279,13 @@ public static class Host
         Button("Retry", fail, rule.OnReset);
         Button("Menu", fail, rule.OnMenu);
         RewardWatchAdButton skipButton = Add<RewardWatchAdButton>(Obj("WatchAdSkip", fail));
+        Add<Button>(skipButton.gameObject).onClick.AddListener(skipButton.OnClickWatchVideo);
         skipButton.adStateAvailableText = Label("AdReady", skipButton.transform);
         skipButton.adStateNoAvailableText = Label("NoAd", skipButton.transform);
         Add<WatchADsToSkipLevel>(fail.gameObject).watchADToSkipLevel = skipButton;
-        Add<WatchAdToSkipLevelControl>(Obj("SkipLevel", fail)).skipButtons = new WatchAdButtonWithTwoStates[]
-        {
-            Add<WatchAdButtonWithTwoStates>(Obj("SkipButton", fail))
-        };
+        WatchAdButtonWithTwoStates skip = Add<WatchAdButtonWithTwoStates>(Obj("SkipButton", fail));
+        Add<Button>(skip.gameObject).onClick.AddListener(skip.OnClick);
+        Add<WatchAdToSkipLevelControl>(Obj("SkipLevel", fail)).skipButtons = new WatchAdButtonWithTwoStates[] { skip };
     }
 
     /// <summary>Camera view points around a vehicle, by the names the camera list and the game use.</summary>
@@ -273,8 +307,9 @@ public static class Host
         vehicle.vehicleTypeId = type;
         vehicle.targetVehicle = Add<RCCCarControllerV2>(root);
         Add<Rigidbody>(root);
+        Add<Collider>(root);
         Views(root.transform);
-        At("ParkCube", root.transform, 0, 1, 0);
+        Add<Collider>(At("ParkCube", root.transform, 0, 1, 0));
         At("Connect", root.transform, 0, 1, -6);
         return vehicle;
     }
@@ -337,10 +372,13 @@ public static class Host
         List<MissionNode> chain = new List<MissionNode>();
         StartNodes(level.transform, chain);
         ParkCarNode park = Node<ParkCarNode>("Park", level.transform, chain);
-        park.parckAre = Add<ParkArea>(At("ParkArea", park.transform, 0, 0, 60));
+        park.transform.localPosition = new Vector3(0, 0, 60);
+        park.parckAre = Add<ParkArea>(Obj("ParkArea", park.transform));
         park.parckAre.center = Add<ParkAreaCenter>(Obj("Center", park.parckAre.transform));
         Node<SuccessNode>("Success", level.transform, chain);
-        Add<OutSideTriger>(Obj("OutSide", level.transform));
+        GameObject outSide = Obj("OutSide", level.transform);
+        Add<OutSideTriger>(outSide);
+        Add<Collider>(outSide);
         return level;
     }
 

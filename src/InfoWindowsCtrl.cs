@@ -6,8 +6,6 @@ using UnityEngine.UI;
 /// </summary>
 public class InfoWindowsCtrl : MonoBehaviour
 {
-    public string title;
-
     /// <summary>
     /// Shows the message in a new window under parent.
     /// </summary>
@@ -17,7 +15,6 @@ public class InfoWindowsCtrl : MonoBehaviour
         window.transform.SetParent(parent.transform, false);
         window.AddComponent<Text>().text = info;
         InfoWindowsCtrl ctrl = window.AddComponent<InfoWindowsCtrl>();
-        ctrl.title = title;
         return ctrl;
     }
 }

@@ -86,7 +86,7 @@ public class FreeModeShopTests : GameTest
         Assert.False(r.missionArrow.gameObject.activeSelf);
         Assert.True(GameConfiguration.HaveEnteredFreeMode);
         Assert.InRange(r.time, 1.4f, 1.6f);
-        Collider c = r.userCar.transform.Find("ParkCube").gameObject.AddComponent<Collider>();
+        Collider c = r.userCar.transform.Find("ParkCube").GetComponent<Collider>();
         foreach (GuidePointNode p in Object.FindObjectsOfType<GuidePointNode>())
             p.SendMessage("OnTriggerEnter", c);
         Assert.Equal(1200, User.money);
@@ -118,7 +118,6 @@ public class FreeModeShopTests : GameTest
     [Fact]
     public void ThrottleBurnsOilWarnsWhenLowAndEmptyTakesControlUntilRefilled()
     {
-        Engine.RegisterPrefab("OilAddCanvas", () => new GameObject("OilAddCanvas"));
         CarParkGameRule r = Ingame(true);
         Assert.Equal("100%", Txt("Percent"));
         AxisTouchButton t = Named("Throttle").GetComponent<AxisTouchButton>();
@@ -170,7 +169,7 @@ public class FreeModeShopTests : GameTest
         Assert.True(On("Open"));
         Assert.False(On("FreeModePanel"));
         Assert.True(GameConfiguration.GetModeUnlockState());
-        Sdk.ShowInterstitialAds(0);
+        Load("ingame");
         Assert.Equal(0, Sdk.interstitialsShown);
     }
 
@@ -256,7 +255,7 @@ public class FreeModeShopTests : GameTest
             Assert.Equal(paid, got);
             Assert.Equal(500 * paid, User.money);
         }
-        Sdk.ShowInterstitialAds(0);
+        Load("ingame");
         Assert.Equal(0, Sdk.interstitialsShown);
     }
 
@@ -265,7 +264,7 @@ public class FreeModeShopTests : GameTest
     {
         Fail();
         User.nowlevel = 64;
-        Find<RewardWatchAdButton>().OnClickWatchVideo();
+        Click("WatchAdSkip");
         Run(0.1f);
         Assert.Equal("Cover", Application.loadedLevelName);
         Assert.Equal(1, Time.timeScale);
@@ -289,22 +288,23 @@ public class FreeModeShopTests : GameTest
         Assert.Equal(2, User.nowlevel);
         Assert.True(Unlocked(2));
         Assert.Equal(1, Time.timeScale);
-        Run(0.04f);
+        Run(0.5f);
         Assert.Equal(new[] { "Loading", "ingame" }, loaded.Skip(loaded.Count - 2));
+        Assert.NotNull(GameObject.Find("Level2(Clone)"));
+        Assert.True(Find<CarParkGameRule>().currentVehicleType.canControl);
     }
 
     [Fact]
     public void SkipLevelControlTellsWhenNoAdAndSkipsOncePerReward()
     {
         Fail();
-        WatchAdButtonWithTwoStates s = Find<WatchAdButtonWithTwoStates>();
         Sdk.rewardAdReady = false;
-        s.OnClick();
+        Click("SkipButton");
         Assert.Equal(WatchAdToUnlockItem.noAdsAvailable, Named("InfoWindow").GetComponent<Text>().text);
         Assert.Equal(1, User.nowlevel);
         Sdk.rewardAdReady = true;
-        s.OnClick();
-        s.OnClick();
+        Click("SkipButton");
+        Click("SkipButton");
         Assert.Equal(2, User.nowlevel);
         Assert.True(Unlocked(2));
         Assert.False(Unlocked(3));
@@ -381,7 +381,9 @@ public class FreeModeShopTests : GameTest
         r = Ingame(false);
         r.ShowPause();
         Assert.Equal(4, Sdk.interstitialsShown);
-        Sdk.CloseAdMobeInterstitialAllTheTime();
+        Sdk.paid = true;
+        Load("Cover");
+        Click("Buy");
         Load("ingame");
         Assert.Equal(4, Sdk.interstitialsShown);
     }

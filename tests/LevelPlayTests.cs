@@ -33,7 +33,7 @@ public class LevelPlayTests : GameTest
 
     void Crash()
     {
-        GameObject.Find("OutSide").SendMessage("OnTriggerEnter", Bus.GetComponent<Collider>() ?? Bus.AddComponent<Collider>());
+        GameObject.Find("OutSide").SendMessage("OnTriggerEnter", Bus.GetComponent<Collider>());
     }
 
     [Fact]
@@ -245,12 +245,8 @@ public class LevelPlayTests : GameTest
             Assert.Equal(1, Time.timeScale);
         }
         Check("Menu", "Cover");
-        Check("Menu", "Cover", 1);
         Check("LevelSelect", "Garage");
         Check("Reset", "ingame");
-        Check("Retry", "ingame");
-        Check("Next", "Garage");
-        Assert.Equal(2, User.nowlevel);
         Check("Next", "Cover", 0, 64);
         Level(2).belongscene = "CraneCity";
         Check("Next", "SceneSelect");

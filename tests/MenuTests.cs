@@ -93,8 +93,6 @@ public class MenuTests : GameTest
         Cover cover = Find<Cover>();
         Click("TreasureHunt");
         Click("Buy");
-        sdk.ShowInterstitialAds(SDKManager.InterstitialAdsType.InterstitialHouseAd);
-        Assert.Equal(1, sdk.interstitialsShown);
         Assert.True(cover.UnlockWindow.activeSelf);
         Assert.False(cover.unlockimage.activeSelf);
         Assert.False(GameConfiguration.GetModeUnlockState());
@@ -102,8 +100,6 @@ public class MenuTests : GameTest
 
         sdk.paid = true;
         Click("Buy");
-        sdk.ShowInterstitialAds(SDKManager.InterstitialAdsType.InterstitialHouseAd);
-        Assert.Equal(1, sdk.interstitialsShown);
         Assert.False(cover.UnlockWindow.activeSelf);
         Assert.True(cover.unlockimage.activeSelf);
         Assert.Equal(new[] { "Buy" }, MasterAudio.playedSounds);
@@ -111,7 +107,10 @@ public class MenuTests : GameTest
         Assert.Equal("Cover", Application.loadedLevelName);
         Click("TreasureHunt");
         Run(0.1f);
-        Assert.Equal("Garage", Application.loadedLevelName);
+        Click("Play");
+        Run(0.1f);
+        Assert.Equal("ingame", Application.loadedLevelName);
+        Assert.Equal(0, sdk.interstitialsShown);
         Load("Cover");
         Assert.True(Find<Cover>().unlockimage.activeSelf);
     }

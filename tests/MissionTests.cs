@@ -68,7 +68,7 @@ public class MissionTests : GameTest
     }
 
     static Transform Bus => CarParkGameRule.Instance.userCar.transform;
-    static Collider Cube => Bus.Find("ParkCube").gameObject.AddComponent<Collider>();
+    static Collider Cube => Bus.Find("ParkCube").GetComponent<Collider>();
 
     static void Click()
     {
@@ -289,7 +289,7 @@ public class MissionTests : GameTest
         point.SendMessage("OnTriggerEnter", new GameObject("ParkCube").AddComponent<Collider>());
         Run(0.2f);
         Assert.True(point.view.activeSelf);
-        point.SendMessage("OnTriggerEnter", Bus.gameObject.AddComponent<Collider>());
+        point.SendMessage("OnTriggerEnter", Bus.GetComponent<Collider>());
         Assert.Equal(0, User.money);
         point.SendMessage("OnTriggerEnter", Cube);
         point.SendMessage("OnTriggerEnter", Cube);
@@ -327,7 +327,7 @@ public class MissionTests : GameTest
         outSide.SendMessage("OnTriggerEnter", rock);
         Assert.DoesNotContain("LevelComplete", Sounds);
         Assert.False(rule.isFail);
-        Collider player = Bus.gameObject.AddComponent<Collider>();
+        Collider player = Bus.GetComponent<Collider>();
         outSide.SendMessage("OnTriggerEnter", player);
         Assert.True(rule.isFail);
         Assert.Equal("Dead", rule.followCamera.cameraName);

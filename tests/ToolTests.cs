@@ -212,18 +212,9 @@ public class ToolTests : GameTest
         Assert.Equal(0.7f, Heights(s).Cast<float>().Sum(), 4);
     }
 
-    static GameObject Roads(Vector2 entry, float[] turns, params Vector2[] exits)
-    {
-        GameObject go = Go("Roads");
-        go.AddComponent<Map>().mapDatas = new[] { new MapData { inMap = entry, outRotate = turns, outMap = exits } };
-        return go;
-    }
-
     [Fact]
     public void MapTurnsToAnExitAndSkinItemsReplacePlaceholders()
     {
-        Engine.RegisterPrefab("RoadMapData/0Road", () => Roads(V(0, 1), new[] { 90f, 270f }, V(1, 0), V(-1, 0)));
-        Engine.RegisterPrefab("RoadMapData/90Road", () => Roads(V(1, 0), new[] { 180f }, V(0, -1)));
         GameObject tile = Go("Tile");
         Renderer road = Go("Road", tile.transform).AddComponent<Renderer>();
         Map map = tile.AddComponent<Map>();
@@ -246,14 +237,11 @@ public class ToolTests : GameTest
         Near(V(0, 180, 0), map.transform.eulerAngles);
         Assert.Equal(V(0, -1), map.outMapVec);
 
-        Engine.RegisterPrefab("Skin/Tree", () =>
-        {
-            ItemSkin set = Go("TreeSkins").AddComponent<ItemSkin>();
-            set.skinList = new[] { new ItemSkinMember { skinList = new[] { Go("Pine"), Go("Palm") } },
-                new ItemSkinMember { density = 0, skinList = new[] { Go("Pine") } } };
-            return set.gameObject;
-        });
         Load("Garage");
+        Transform trees = GameObject.Find("Trees").transform;
+        Assert.Equal(new[] { "Tree0(Clone)", "Tree0(Clone)" }, trees.Cast<Transform>().Select(t => t.name));
+        Near(V(-5, 0, 2), trees.GetChild(1).position);
+        Resources.Load<GameObject>("Skin/Tree").GetComponent<ItemSkin>().skinList[1].density = 0;
         Transform yard = Go("Yard", null, 5, 0, 0).transform;
         ItemSkin tree = Go("Tree", yard, 1, 0, 2).AddComponent<ItemSkin>();
         tree.transform.localScale = V(2, 2, 2);
@@ -264,7 +252,7 @@ public class ToolTests : GameTest
         Run(0.02f);
         SceneChanger.index = 0;
         Transform item = yard.Cast<Transform>().Single();
-        Assert.Contains(item.name, new[] { "Pine(Clone)", "Palm(Clone)" });
+        Assert.Equal("Tree0(Clone)", item.name);
         Near(V(6, 0, 2), item.position);
         Near(V(0, 45, 0), item.eulerAngles);
         Near(V(2, 2, 2), item.localScale);

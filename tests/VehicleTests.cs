@@ -117,6 +117,10 @@ public class VehicleTests : GameTest
         Ingame();
         Run(2);
         var arrow = rule.missionArrow;
+        bus.transform.position = new Vector3(0, 1, 30);
+        Run(3);
+        Assert.Equal(0, arrow.transform.eulerAngles.y, 1);
+        Assert.Equal(1, arrow.transform.localScale.x);
         var goal = MissionHandle.instance.nowTarget.transform;
         float Place(float x, float z)
         {
@@ -144,7 +148,7 @@ public class VehicleTests : GameTest
     [Fact]
     public void VehicleTypeTogglesControlAndHoldsUncontrolledBodies()
     {
-        VehicleType truck = Object.Instantiate(Resources.Load<GameObject>("Bus/CraneTruck")).GetComponent<VehicleType>();
+        VehicleType truck = ((GameObject)Object.Instantiate(Resources.Load("Bus/CraneTruck"))).GetComponent<VehicleType>();
         truck.mapPoint = truck.gameObject.AddComponent<MiniMapPoint>();
         truck.craneMapPoint = truck.targetCrane.gameObject.AddComponent<MiniMapPoint>();
         var ship = New<VehicleType>("Ship");
@@ -248,11 +252,14 @@ public class VehicleTests : GameTest
         Ingame();
         var dir = Find<DirCtrl>();
         dir.button.pressed = true;
-        dir.OnDown();
+        Frame();
+        Assert.Equal(1, bus.targetVehicle.motorInput);
+        Assert.True(!dir.dButton.gameObject.activeSelf && dir.rButton.gameObject.activeSelf);
+        dir.rButton.GetComponent<Button>().onClick.Invoke();
         Frame();
         Assert.Equal(-1, bus.targetVehicle.motorInput);
         Assert.True(dir.dButton.gameObject.activeSelf && dir.dButton.enabled && !dir.rButton.gameObject.activeSelf);
-        dir.OnUp();
+        dir.dButton.GetComponent<Button>().onClick.Invoke();
         Frame();
         Assert.Equal(1, bus.targetVehicle.motorInput);
         Assert.True(!dir.dButton.gameObject.activeSelf && dir.rButton.gameObject.activeSelf && dir.rButton.enabled);

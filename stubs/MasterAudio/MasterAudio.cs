@@ -58,7 +58,6 @@ public class PlaylistController
 {
     public enum PlaylistStates
     {
-        NotInScene,
         Stopped,
         Playing,
         Paused,

@@ -88,9 +88,6 @@ public class GoogleAnalyticsV4 : MonoBehaviour
 {
     static GoogleAnalyticsV4 current;
 
-    /// <summary>Every event logged, in order.</summary>
-    public List<string> events = new List<string>();
-
     public static GoogleAnalyticsV4 instance
     {
         get
@@ -106,6 +103,5 @@ public class GoogleAnalyticsV4 : MonoBehaviour
 
     public void LogEvent(string eventCategory, string eventAction, string eventLabel, long value)
     {
-        events.Add(eventCategory + "|" + eventAction + "|" + eventLabel + "|" + value);
     }
 }

@@ -74,7 +74,7 @@ namespace UnityEngine
                 int i = (int)nameOrIndex;
                 return i >= 0 && i < sceneNames.Count ? sceneNames[i] : null;
             }
-            return scenes.ContainsKey((string)nameOrIndex) ? (string)nameOrIndex : null;
+            return nameOrIndex != null && scenes.ContainsKey((string)nameOrIndex) ? (string)nameOrIndex : null;
         }
 
         /// <summary>Loads a scene now: unless additive, every object not kept is destroyed first.</summary>

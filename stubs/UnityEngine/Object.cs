@@ -46,18 +46,11 @@ namespace UnityEngine
             return Engine.Copy(original, position, rotation, null);
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Engine.Copy(original, null, null, null);
-        }
-
-        public static void Destroy(Object obj) { Destroy(obj, 0); }
-
-        /// <summary>Destroys at the end of the frame, or after t seconds of game time.</summary>
-        public static void Destroy(Object obj, float t)
+        /// <summary>Destroys at the end of the frame.</summary>
+        public static void Destroy(Object obj)
         {
             if (obj)
-                Engine.destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+                Engine.destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time));
         }
 
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
@@ -294,11 +287,6 @@ namespace UnityEngine
             Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
         }
 
-        public void CancelInvoke()
-        {
-            Engine.invokes.RemoveAll(i => i.owner == this);
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             Coroutine c = new Coroutine { owner = this };
@@ -310,22 +298,13 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            Coroutine c = StartCoroutine((IEnumerator)Engine.Call(this, methodName, null, false));
-            c.methodName = methodName;
-            return c;
+            return StartCoroutine((IEnumerator)Engine.Call(this, methodName, null, false));
         }
 
         public void StopCoroutine(Coroutine routine)
         {
             if (routine != null)
                 routine.done = true;
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in Engine.coroutines)
-                if (c.owner == this && c.methodName == methodName)
-                    c.done = true;
         }
 
         public static void print(object message)
@@ -356,7 +335,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal string methodName;
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waiting;
         internal float resumeTime;

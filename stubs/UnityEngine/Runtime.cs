@@ -237,9 +237,5 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        public static void LoadScene(string sceneName)
-        {
-            Application.LoadLevel(sceneName);
-        }
     }
 }
