@@ -229,6 +229,19 @@ public class TerrainPlaneSetter : MonoBehaviour
     [ContextMenu("SetTerrainPlane")]
     public void SetTerrainPlane()
     {
+        RaycastHit hit;
+        int resolution = targetTerrain.terrainData.heightmapResolution;
+        for (int x = 0; x < resolution; x++)
+        {
+            for (int y = 0; y < resolution; y++)
+            {
+                // Casts down from detectHighOffset above each sample; a hit on the target surface sets the terrain there.
+                if (Physics.Raycast(TerrainToWorldPosition(x, y) + Vector3.up * detectHighOffset, -Vector3.up, out hit) && IsAvailableCollider(hit))
+                {
+                    SetTerrainHeight(hit.point, setterMode);
+                }
+            }
+        }
     }
 
     /// <summary>
