@@ -2,7 +2,6 @@
 // Billing answers unpaid: BillItem calls BuySucceeded only after a test's own call has set paid. A reward
 // ad is ready and, when watched, completes at once. Interstitials show nothing and are only counted.
 using System;
-using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
