@@ -20,7 +20,7 @@ namespace UnityEngine
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<Invocation> invokes = new List<Invocation>();
         internal static List<Coroutine> coroutines = new List<Coroutine>();
-        internal static List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
+        internal static List<Object> destroyQueue = new List<Object>();
         internal static int building;
         internal static bool buildingAsset;
         internal static List<string> sceneNames = new List<string>();
@@ -260,13 +260,10 @@ namespace UnityEngine
 
         static void EndFrame()
         {
-            foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())
+            foreach (Object d in destroyQueue.ToArray())
             {
-                if (d.Value <= Time.time)
-                {
-                    destroyQueue.Remove(d);
-                    DestroyNow(d.Key);
-                }
+                destroyQueue.Remove(d);
+                DestroyNow(d);
             }
             foreach (AsyncOperation op in asyncLoads.ToArray())
             {

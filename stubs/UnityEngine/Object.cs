@@ -50,7 +50,7 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             if (obj)
-                Engine.destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time));
+                Engine.destroyQueue.Add(obj);
         }
 
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
