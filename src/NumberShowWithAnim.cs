@@ -30,6 +30,10 @@ public class NumberShowWithAnim : MonoBehaviour {
 	public virtual void OnDisable()
 	{
 		StopUpdate ();
+		// Deactivation also stops a running count before its callback, so the lock is lifted here
+		// and the next value is shown at once.
+		FreshFlag = true;
+		firstEnter = true;
 	}
 
 
@@ -122,7 +126,7 @@ public class NumberShowWithAnim : MonoBehaviour {
 				timer += Time.deltaTime;
 			}
 			// Linear interpolation, e.g. from 100 to 200 over 1s at timer 0.5 shows 150; the last
-			// frame can pass time, so line 121 sets the exact end value.
+			// frame can pass time, so the end value is set after the loop.
 			numberText.text = ((int)(from + (timer / time) * (to - from))).ToString();
 			yield return null;
 		}

@@ -48,7 +48,7 @@ public class OiShowlPanel : MonoBehaviour
 		if (warningFlag != null && warningFlag.activeSelf != flag)
 			warningFlag.SetActive (flag);
 		//震动
-		if (flag && Time.time - lastVibrateTime > vibrateIntervalTimeLimit)
+		if (useDeviceVibrate && flag && Time.time - lastVibrateTime > vibrateIntervalTimeLimit)
 		{
 			Handheld.Vibrate ();
 			lastVibrateTime = Time.time;

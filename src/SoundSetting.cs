@@ -154,9 +154,9 @@ public class SoundSetting : MonoBehaviour
         if (muteInTimeFreeze)
         {
             CheckTimeFreezeCheckerManager();
-            // Only sources newly added take the current mute state; ones already listed are left
-            // as they are.
-            AddToList(ref additionSoundMuteInTimeFreezeList, audio, MixerMuted);
+            // Only sources newly added take the current mute state, muted also while time is
+            // frozen; ones already listed are left as they are.
+            AddToList(ref additionSoundMuteInTimeFreezeList, audio, MixerMuted || TimeFreeze);
         }
         else
         {
@@ -168,7 +168,7 @@ public class SoundSetting : MonoBehaviour
         if (muteInTimeFreeze)
         {
             CheckTimeFreezeCheckerManager();
-            AddToList(ref additionSoundMuteInTimeFreezeList, audios, MixerMuted);
+            AddToList(ref additionSoundMuteInTimeFreezeList, audios, MixerMuted || TimeFreeze);
         }
         else
         {

@@ -48,22 +48,29 @@ public class SplashScreen : MonoBehaviour {
         for (int i = 0; i < splashAnims.Length; i++)
         {
             Sequence single = DOTween.Sequence();
-            // One copy of the template image per entry; each copy fades in and holds in turn.
+            // One copy of the template image per entry; each copy fades in, holds and fades out in turn.
             Image logoItem = CopyObj(splashImage.gameObject, splashImage.transform.parent).GetComponent<Image>();
             logoItem.sprite = splashAnims[i].splashSprite;
             lastLogo = logoItem;
             // Starts fully transparent so the DOColor tween fades in from clear.
             logoItem.color = Color.clear;
            Tween showlogo = logoItem.DOColor(Color.white, splashAnims[i].showDuration);
-           // Grows 10% over show+keep+hide; with all three at 0.5 the scale runs 1.5 seconds.
-           Tween logoScale= logoItem.transform.DOScale(logoItem.transform.localScale * 1.1f, splashAnims[i].showDuration + splashAnims[i].keepDuration + splashAnims[i].hideDuration);
+          Tween hideLogo=  logoItem.DOColor(Color.clear, splashAnims[i].hideDuration);
             single.Append(showlogo);
             single.AppendInterval(splashAnims[i].keepDuration);
+            single.Append(hideLogo);
             if (splashAnims[i].useScale)
             {
                 // Scaling runs as a separate sequence in parallel with the fades, only for entries
                 // with useScale set.
+                // Grows 10% over show+keep+hide; with all three at 0.5 the scale runs 1.5 seconds.
+                Tween logoScale= logoItem.transform.DOScale(logoItem.transform.localScale * 1.1f, splashAnims[i].showDuration + splashAnims[i].keepDuration + splashAnims[i].hideDuration);
                 scaleAnim.Append(logoScale);
+            }
+            else
+            {
+                // Holds the entry's time, so the next entry's scale runs with its own fades.
+                scaleAnim.AppendInterval(splashAnims[i].showDuration + splashAnims[i].keepDuration + splashAnims[i].hideDuration);
             }
             logoAnim.Append(single);
         }
@@ -103,8 +110,8 @@ public class SplashScreen : MonoBehaviour {
     {
         // 异步加载一个场景
         async = Application.LoadLevelAsync (1);
-        // With activation held back, the load waits at 0.9 until ChangeScene allows the switch.
-        async.allowSceneActivation = false;
+        // Unless the logo sequence is already over, the load waits at 0.9 until ChangeScene allows the switch.
+        async.allowSceneActivation = showLogoAnimOver;
         while (async.progress < 0.9f) // 因为协程执行优先于Update，所以判定progress为0.9时，其实是加载完毕了
         {
             yield return new WaitForEndOfFrame();
@@ -116,8 +123,10 @@ public class SplashScreen : MonoBehaviour {
     // 场景切换
     public void ChangeScene()
     {
-        // Relies on LoadScene having already set async.
-        async.allowSceneActivation = true;      
+        // Before the load has started, LoadScene allows the switch itself.
+        showLogoAnimOver = true;
+        if (async != null)
+            async.allowSceneActivation = true;      
     }
 
 

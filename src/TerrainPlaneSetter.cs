@@ -25,7 +25,7 @@ public class TerrainPlaneSetter : MonoBehaviour
     /// <summary>
     /// 位移/旋转 单位
     /// </summary>
-    public Vector3 targetUnit = Vector2.one;
+    public Vector3 targetUnit = Vector3.one;
 
     /// <summary>
     /// 间隔时间

@@ -371,6 +371,14 @@ public class FreeModeShopTests : GameTest
         User.money = 300;
         Run(1.6f);
         Assert.Equal("300", Txt("MoneyText"));
+        User.money = 400;
+        Run(0.8f);
+        GameObject display = Find<moneyShow>().gameObject;
+        display.SetActive(false);
+        User.money = 500;
+        display.SetActive(true);
+        Run(0.1f);
+        Assert.Equal("500", Txt("MoneyText"));
     }
 
     [Fact]

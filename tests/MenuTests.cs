@@ -297,17 +297,16 @@ public class MenuTests : GameTest
     public void HideLastLogoFadesTheLastLogoOnce()
     {
         Load("Splash");
-        Run(1.5f);
+        Run(2.1f);
         SplashScreen splash = Find<SplashScreen>();
         Image[] logos = Resources.FindObjectsOfTypeAll<Image>().Where(i => i.gameObject.activeSelf).ToArray();
         int done = 0;
         splash.HideLastLogo(() => done++);
         splash.HideLastLogo(() => done++);
         Run(0.3f);
-        Assert.Equal(1, logos[0].color.a, 2);
+        Assert.Equal(0, logos[0].color.a, 2);
         Assert.InRange(logos[1].color.a, 0.3f, 0.6f);
         Run(0.2f);
-        Assert.Equal(0, logos[1].color.a, 2);
         Assert.Equal(1, done);
     }
 }

@@ -14,13 +14,35 @@ public class StartTests : GameTest
         Assert.Equal(new[] { "Logo1", "Logo2" }, logos.Select(l => l.sprite.name));
         Assert.Equal(1, logos[0].color.a, 2);
         Assert.Equal(0, logos[1].color.a, 2);
-        Run(1.0f);
+        Run(1.5f);
+        Assert.Equal(0, logos[0].color.a, 2);
         Assert.Equal(1, logos[1].color.a, 2);
-        Assert.Equal(1, logos[0].color.a, 2);
-        Assert.Equal("Splash", Application.loadedLevelName);
         Run(0.6f);
+        Assert.InRange(logos[1].color.a, 0.3f, 0.8f);
+        Assert.Equal("Splash", Application.loadedLevelName);
+        Run(0.45f);
         Assert.Equal(new[] { "Splash", "Cover" }, loaded);
         Assert.NotNull(Find<Cover>());
+    }
+
+    [Fact]
+    public void SplashScalesOnlyTheLogosAskedAndShowsCoverAlsoWithNoLogos()
+    {
+        Application.LoadLevel(0);
+        Run(0.02f);
+        Find<SplashScreen>().splashAnims = new SplashScreen.SplashImage[0];
+        Run(1.1f);
+        Assert.Equal(new[] { "Splash", "Cover" }, loaded);
+
+        Application.LoadLevel(0);
+        Run(0.02f);
+        Find<SplashScreen>().splashAnims[0].useScale = false;
+        Run(1.5f);
+        Transform[] logos = Resources.FindObjectsOfTypeAll<Image>().Where(i => i.gameObject.activeSelf).Select(i => i.transform).ToArray();
+        Assert.Equal(1, logos[0].localScale.x, 3);
+        Assert.Equal(1, logos[1].localScale.x, 3);
+        Run(1.3f);
+        Assert.InRange(logos[1].localScale.x, 1.05f, 1.1f);
     }
 
     [Fact]
