@@ -37,7 +37,7 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void C1_StartMakesTheLevelAndMovesTheBestTimeAsTimeFalls()
+    public void StartMakesTheLevelAndMovesTheBestTimeAsTimeFalls()
     {
         Load("ingame");
         rule = Find<CarParkGameRule>();
@@ -60,7 +60,7 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void C2_WinPaysTheWorkedExampleAndUnlocksTheNextLevel()
+    public void WinPaysNewStarsAndTheTimeBonusAndUnlocksTheNextLevel()
     {
         Level(1).nowStars = 1;
         Level(1).g3st = 70;
@@ -114,7 +114,7 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void C3_TimeOutShowsTheInfoAndSoundThenTheFailScreenTwoRealSecondsLater()
+    public void TimeOutShowsTheInfoAndSoundThenTheFailScreenTwoRealSecondsLater()
     {
         Play();
         rule.time = 0.5f;
@@ -132,7 +132,7 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void C4_CrashStopsTheVehicleThenFailsOnce()
+    public void CrashStopsTheVehicleThenFailsOnce()
     {
         Play();
         Crash();
@@ -175,7 +175,7 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void C5_GoodsAreCountedAndAllLostForOneSecondFails()
+    public void GoodsAreCountedAndAllLostForOneSecondFails()
     {
         Cargo();
         Assert.Equal("2/2", ui.goodsText.text);
@@ -212,7 +212,7 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void C6_PauseOnlyWhileControllableAndResume()
+    public void PauseOnlyWhileControllableAndResume()
     {
         Play();
         int ads = SDKManager.Instance().interstitialsShown;
@@ -230,7 +230,7 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void C7_MenuLevelSelectResetAndNextLevelLoadTheirScenes()
+    public void MenuLevelSelectResetAndNextLevelLoadTheirScenes()
     {
         void Check(string button, string scene, int i = 0, int level = 1)
         {
@@ -254,7 +254,7 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void C8_BusStopDropsPassengersWhoBoardThenControlReturns()
+    public void BusStopDropsPassengersWhoBoardThenControlReturns()
     {
         Play();
         rule.missionCount = 1;

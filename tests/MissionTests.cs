@@ -5,7 +5,7 @@ using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Jobs D: mission steps under a level's MissionHandle.
+// Mission steps under a level's MissionHandle.
 public class MissionTests : GameTest
 {
     Transform level;
