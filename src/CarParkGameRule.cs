@@ -313,7 +313,7 @@ public class CarParkGameRule : MonoBehaviour
         if (!isfreemdoe)
         {
             SDKManager.Instance().ShowInterstitialAds(SDKManager.InterstitialAdsType.InterstitialHouseAd);
-            TimeManager.scale = 0;
+            Time.timeScale = 0;
             uiCtrl.OpenFail();
         }
         else
@@ -338,7 +338,7 @@ public class CarParkGameRule : MonoBehaviour
         {
             Invoke("ShowOutSideOver", 1.5f);
         }
-        TimeManager.scale = 0.5f;
+        Time.timeScale = 0.5f;
         // Lifts the centre of mass 5 units up so the vehicle topples over.
         currentVehicleType.targetVehicle.GetComponent<Rigidbody>().centerOfMass = new Vector3(0, 5, 0);
         isFail = true;
@@ -371,7 +371,7 @@ public class CarParkGameRule : MonoBehaviour
     void ShowOutSideOver()
     {
 
-        TimeManager.scale = 0.5f;
+        Time.timeScale = 0.5f;
         uiCtrl.ShowInfo("Your vehicle crashed!");
         uiCtrl.infoText2.text = "Your vehicle crashed!";
         DOVirtual.DelayedCall(2, ShowFail);
@@ -418,7 +418,7 @@ public class CarParkGameRule : MonoBehaviour
 
 
 
-        TimeManager.scale = 0.5f;
+        Time.timeScale = 0.5f;
         MasterAudio.StopAllPlaylists();
         DOVirtual.DelayedCall(delay, ShowWinUI);
         VehicleType.ClosedAllVehicle();
@@ -429,7 +429,7 @@ public class CarParkGameRule : MonoBehaviour
         notIngame = false;
         iswin = true;
 
-        TimeManager.scale = 0.5f;
+        Time.timeScale = 0.5f;
         MasterAudio.StopAllPlaylists();
         MasterAudio.PlaySound("LevelComplete");
         DOVirtual.DelayedCall(2, ShowWinUI);
@@ -448,7 +448,7 @@ public class CarParkGameRule : MonoBehaviour
         }
         else
             SDKManager.Instance().ShowInterstitialAds(SDKManager.InterstitialAdsType.InterstitialHouseAd);
-        TimeManager.scale = 0;
+        Time.timeScale = 0;
         uiCtrl.OpenWin();
         UITween.SetTweenHide("winOver");
         UITween.SetTweenHide("winOverButton");
@@ -583,7 +583,7 @@ public class CarParkGameRule : MonoBehaviour
         if (!currentVehicleType.canControl)
             return;
         SDKManager.Instance().ShowInterstitialAds(SDKManager.InterstitialAdsType.InterstitialHouseAd);
-        TimeManager.scale = 0;
+        Time.timeScale = 0;
         uiCtrl.OpenPause();
         isPause = true;
     }
@@ -592,7 +592,7 @@ public class CarParkGameRule : MonoBehaviour
     {
         if (!isPause)
             return;
-        TimeManager.scale = 1f;
+        Time.timeScale = 1f;
         isPause = false;
         uiCtrl.ClosePause();
     }
@@ -600,19 +600,19 @@ public class CarParkGameRule : MonoBehaviour
     public void OnMenu()
     {
         // Resets the time scale first, because pause, win and fail leave it at 0.
-        TimeManager.scale = 1;
+        Time.timeScale = 1;
         Loading.LoadScene("Cover", "Loading");
     }
 
     public void OnLevelSelect()
     {
-        TimeManager.scale = 1;
+        Time.timeScale = 1;
         Loading.LoadScene("Garage", "Loading");
     }
 
     public void OnReset()
     {
-        TimeManager.scale = 1;
+        Time.timeScale = 1;
         Loading.LoadScene(Application.loadedLevelName, "Loading");
     }
 
@@ -620,7 +620,7 @@ public class CarParkGameRule : MonoBehaviour
     {
         // No next level returns to Cover. A next level in another scene goes to SceneSelect
         // without advancing nowlevel.
-        TimeManager.scale = 1;
+        Time.timeScale = 1;
         if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) == null)
         {
             Loading.LoadScene("Cover", "Loading");

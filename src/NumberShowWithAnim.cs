@@ -116,7 +116,7 @@ public class NumberShowWithAnim : MonoBehaviour {
 		while (timer <= time)
 		{
 			//当时间停止的时候，使用真实时间;
-			if (TimeManager.scale == 0f)
+			if (Time.timeScale == 0f)
 			{
 				// Scaled delta is zero while the game is paused, which would stall the count.
 				timer += Time.unscaledDeltaTime;

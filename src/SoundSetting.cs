@@ -74,7 +74,7 @@ public class SoundSetting : MonoBehaviour
     /// <summary>
     /// A scale of 0.01 or less counts as frozen.
     /// </summary>
-    public static bool TimeFreeze{get{ return TimeManager.scale <= 0.01f; }}
+    public static bool TimeFreeze{get{ return Time.timeScale <= 0.01f; }}
     public static void CheckTimeFreezeCheckerManager()
     {
         if(TimeFreezeChecker==null)

@@ -6,7 +6,7 @@ public class Tip : MonoBehaviour {
 	void Start () {
         // Clicks are ignored for the first second so the tip is not dismissed at once.
         DOVirtual.DelayedCall(1, ReadOver);
-        TimeManager.scale = 0;
+        Time.timeScale = 0;
 	}
     void ReadOver()
     {
@@ -17,7 +17,7 @@ public class Tip : MonoBehaviour {
         if (readOver&&Input.GetMouseButtonDown(0))
         {
             Destroy(gameObject);
-            TimeManager.scale = 1;
+            Time.timeScale = 1;
         }
     }
 }

@@ -32,7 +32,7 @@ public class TipNode : MissionNode
         // The tip is moved out from under this node while shown and put back when closed.
         tip.transform.SetParent(transform.root.parent,true);
         tip.SetActive(true);
-        TimeManager.scale = 0;
+        Time.timeScale = 0;
         // The delay ignores time scale, since time scale was set to zero just before.
         DOVirtual.DelayedCall(1, () => { ReadOver(); }, true);
     }
@@ -55,7 +55,7 @@ public class TipNode : MissionNode
         base.MissionComplete();
         tip.SetActive(false);
         tip.transform.SetParent(transform,true);
-        TimeManager.scale = 1;
+        Time.timeScale = 1;
 
         // Next nodes start only if startNextMission is set.
         if (startNextMission)

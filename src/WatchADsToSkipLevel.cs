@@ -25,7 +25,7 @@ public class WatchADsToSkipLevel : MonoBehaviour
         // With no next level, returns to the cover scene instead of skipping.
         if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) == null)
         {
-            TimeManager.scale = 1.0f;
+            Time.timeScale = 1.0f;
             Loading.LoadScene("Cover", "Loading");
         }
         else
@@ -33,7 +33,7 @@ public class WatchADsToSkipLevel : MonoBehaviour
             Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel+1).isunlcok=true;
             Main.Sington().GetUserData().nowlevel++;
             // Restores the time scale before reloading, since the skip may happen while paused.
-            TimeManager.scale = 1.0f;
+            Time.timeScale = 1.0f;
             Loading.LoadScene(Application.loadedLevelName, "Loading");
         }
     }

@@ -56,7 +56,7 @@ public class WatchAdToSkipLevelControl : MonoBehaviour {
             Main.Sington().GetUserData().nowlevel++;
             Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).isunlcok = true;
             MasterAudio.StopEverything();
-            TimeManager.scale = 1;
+            Time.timeScale = 1;
             // Reloads the current scene to apply the new level, with time restored to 1 first.
             Loading.LoadScene(Application.loadedLevelName, "Loading");
         }

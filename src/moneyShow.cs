@@ -27,7 +27,7 @@ public class moneyShow : NumberShowWithAnim {
 		FreashCoins(Main.Sington().GetUserData().money);
 		while (true)
 		{
-			if (TimeManager.scale == 0f)
+			if (Time.timeScale == 0f)
 			{
 				// WaitForSeconds uses scaled time and would never finish while paused, so real
 				// time is used.
@@ -36,7 +36,7 @@ public class moneyShow : NumberShowWithAnim {
 			else
 			{
 				// Counted each frame, so a pause that starts during the wait switches it to real time.
-				for (float t = 0; t < 0.5f; t += TimeManager.scale == 0f ? Time.unscaledDeltaTime : Time.deltaTime)
+				for (float t = 0; t < 0.5f; t += Time.timeScale == 0f ? Time.unscaledDeltaTime : Time.deltaTime)
 					yield return null;
 			}
 			FreashCoins(Main.Sington().GetUserData().money);

@@ -12,7 +12,7 @@ public class LevelPlayTests : GameTest
 
     void Play()
     {
-        TimeManager.scale = 1;
+        Time.timeScale = 1;
         Load("ingame");
         Run(0.5f);
         rule = Find<CarParkGameRule>();
@@ -237,7 +237,7 @@ public class LevelPlayTests : GameTest
             User.nowlevel = 1;
             Play();
             User.nowlevel = level;
-            TimeManager.scale = 0;
+            Time.timeScale = 0;
             loaded.Clear();
             Click(button, i);
             Run(0.1f);

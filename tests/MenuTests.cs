@@ -170,11 +170,11 @@ public class MenuTests : GameTest
         settings.music.isOn = false;
         Assert.False(SoundSetting.MixerMuted || sound.mute || frozen.mute);
         Assert.True(SoundSetting.MusicMuted && music.mute);
-        TimeManager.scale = 0;
+        Time.timeScale = 0;
         Run(0.02f);
         Assert.True(frozen.mute);
         Assert.False(sound.mute);
-        TimeManager.scale = 1;
+        Time.timeScale = 1;
         Run(0.02f);
         Assert.False(frozen.mute);
 
