@@ -247,7 +247,7 @@ public static class Host
         rule.changeVehicleButton = Add<Toggle>(Obj("ChangeVehicle", free));
         rule.changeVehicleButton.onValueChanged.AddListener(rule.ChangeFreeModeVehicle);
         Button("Quit", free, rule.QuitFreeModeWithoutDelay);
-        OiShowlPanel oil = Add<OiShowlPanel>(Obj("OilPanel", free));
+        OilShowPanel oil = Add<OilShowPanel>(Obj("OilPanel", free));
         oil.pesentText = Label("Percent", oil.transform);
         oil.pesentImage = Add<Image>(Obj("Fill", oil.transform));
         oil.remainText = Label("Remain", oil.transform);

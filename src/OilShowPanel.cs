@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class OiShowlPanel : MonoBehaviour
+public class OilShowPanel : MonoBehaviour
 {
 	public Text pesentText;
 	public Image pesentImage;
@@ -80,6 +80,6 @@ public class OiShowlPanel : MonoBehaviour
 
 	public void OnBuyOil ()
 	{
-		GameObject OilAddCanvas = (GameObject)Instantiate (Resources.Load ("OilAddCanvas"));
+		Instantiate (Resources.Load ("OilAddCanvas"));
 	}
 }
