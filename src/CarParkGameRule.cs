@@ -59,7 +59,7 @@ public class CarParkGameRule : MonoBehaviour
 
     public int missionCount = 0;
 
-    private static CarParkGameRule _instnce;
+    private static CarParkGameRule _instance;
 
     public GameObject finalPoint;
 
@@ -70,7 +70,7 @@ public class CarParkGameRule : MonoBehaviour
 
     public List<CargoZoneInVehicle> truckCargoZoneList=new List<CargoZoneInVehicle>();
     public Image startBlackImage;
-    public bool isfreemdoe = false;
+    public bool isFreeMode = false;
 
     public int freeModeCheckPointCount = 0;
     private int nowGoods = 0;
@@ -87,11 +87,11 @@ public class CarParkGameRule : MonoBehaviour
     {
         get
         {
-            if (_instnce != null)
-                return _instnce;
+            if (_instance != null)
+                return _instance;
 
-            _instnce = FindObjectOfType<CarParkGameRule>();
-            return _instnce;
+            _instance = FindObjectOfType<CarParkGameRule>();
+            return _instance;
         }
     }
 
@@ -109,19 +109,19 @@ public class CarParkGameRule : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        _instnce = this;
+        _instance = this;
         single = this;
 
-        isfreemdoe = ModeInfo.GetSington().IsInFreeMode();
+        isFreeMode = ModeInfo.GetSington().IsInFreeMode();
         // Records the first entry into free mode. FreshTip hides the unlock tip once this is set.
-        if (isfreemdoe && !GameConfiguration.HaveEnteredFreeMode)
+        if (isFreeMode && !GameConfiguration.HaveEnteredFreeMode)
         {
             GameConfiguration.HaveEnteredFreeMode = true;
         }
         CityScene.CheckCityScene();
 
         SDKManager.Instance().ShowInterstitialAds(SDKManager.InterstitialAdsType.InterstitialHouseAd);
-        if (isfreemdoe)
+        if (isFreeMode)
         {
             missionArrow.gameObject.SetActive(false);
         }
@@ -148,7 +148,7 @@ public class CarParkGameRule : MonoBehaviour
 
         if (!EditorLevel)
         {
-            if (isfreemdoe)
+            if (isFreeMode)
             {
                 UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("Level/LevelMode"));
                 // Free-mode and editor levels start at 1 and count up in Update, so they never
@@ -167,7 +167,7 @@ public class CarParkGameRule : MonoBehaviour
         }
         StartCoroutine(DetactTime());
 
-        if (isfreemdoe)
+        if (isFreeMode)
         {
             Invoke("ShowFreeModeTip", 2);
         }
@@ -191,7 +191,7 @@ public class CarParkGameRule : MonoBehaviour
     /// </summary>
     public void OnFreeModeCheckPointEnter()
     {
-        if (isfreemdoe)
+        if (isFreeMode)
         {
             freeModeCheckPointCount++;
             moneyFlyObj.startAnimation(400);
@@ -212,10 +212,10 @@ public class CarParkGameRule : MonoBehaviour
     /// </summary>
     IEnumerator DetactTime()
     {
-        GameDataEditor.GDELevelDataData temLevelData = Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel);
-        s1Time = temLevelData.g1st;
-        s2Time = temLevelData.g2st;
-        s3Time = temLevelData.g3st;
+        GameDataEditor.GDELevelDataData levelData = Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel);
+        s1Time = levelData.g1st;
+        s2Time = levelData.g2st;
+        s3Time = levelData.g3st;
         uiCtrl.bestTime.text = uiCtrl.GetTimeString(s3Time);
 
         while (time > s3Time)
@@ -254,7 +254,7 @@ public class CarParkGameRule : MonoBehaviour
         // Overwrites this field from the static list every frame, so an assignment made anywhere
         // else does not last.
         truckCargoZoneList=CargoZoneInVehicle.truckCargoZoneList;
-        if (isfreemdoe)
+        if (isFreeMode)
         {
             time += Time.deltaTime;
             if (currentVehicleType != null && currentVehicleType.targetVehicle != null)
@@ -310,7 +310,7 @@ public class CarParkGameRule : MonoBehaviour
     /// </summary>
     void ShowFail()
     {
-        if (!isfreemdoe)
+        if (!isFreeMode)
         {
             SDKManager.Instance().ShowInterstitialAds(SDKManager.InterstitialAdsType.InterstitialHouseAd);
             Time.timeScale = 0;
@@ -455,7 +455,7 @@ public class CarParkGameRule : MonoBehaviour
         UITween.SetTweenHide("Star1");
         UITween.SetTweenHide("Star2");
         UITween.SetTweenHide("Star3");
-        if (isfreemdoe)
+        if (isFreeMode)
         {
             // Shows checkpoints × 400, for example 5 → 2000. That money was already credited at
             // each checkpoint.

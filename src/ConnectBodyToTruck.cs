@@ -24,12 +24,12 @@ public class ConnectBodyToTruck : MonoBehaviour
         target.transform.root.GetComponent<PartyBus>().nowConnetBody = body;
         if (reCaculateTwistLimit)
             CaculateTwistLimit(characterjoint);
-        var tmpManager = target.transform.root.GetComponent<VehicleSignalManager>();
+        var mainSignalManager = target.transform.root.GetComponent<VehicleSignalManager>();
         var current = body.GetComponent<VehicleSignalManager>();
         // The signal manager link is optional.
-        if (tmpManager != null)
+        if (mainSignalManager != null)
         {
-            tmpManager.AddAdditionSignalManager(current);
+            mainSignalManager.AddAdditionSignalManager(current);
         }
         body.GetComponent<Rigidbody>().isKinematic = false;
         if (body.GetComponent<RCCTruckTrailer>() != null)
@@ -48,14 +48,14 @@ public class ConnectBodyToTruck : MonoBehaviour
         SoftJointLimit lowSoftJointLimit = characterJoint.lowTwistLimit;
         SoftJointLimit highSoftJointLimit = characterJoint.highTwistLimit;
 
-        Vector3 targerDir = characterJoint.connectedBody.transform.forward;
-        targerDir.y = 0;
+        Vector3 targetDir = characterJoint.connectedBody.transform.forward;
+        targetDir.y = 0;
         Vector3 currentDir = characterJoint.transform.forward;
 		Vector3 currentRightDir = characterJoint.transform.right;
         currentDir.y = 0;
 		// The sign is negative when the target heading lies within 90 degrees of this joint's
 		// right side.
-		float twistOffset = ((Vector3.Angle(targerDir,currentRightDir)<90)?-1:1)*Vector3.Angle(currentDir, targerDir);
+		float twistOffset = ((Vector3.Angle(targetDir,currentRightDir)<90)?-1:1)*Vector3.Angle(currentDir, targetDir);
         float totalMaxAngle = Mathf.Abs(lowSoftJointLimit.limit) + Mathf.Abs(highSoftJointLimit.limit);
                 Debug.Log("Joint Twist Offset " + twistOffset + " --> Total Max Angle " + totalMaxAngle);
         // Keeps the total twist range and recentres it on the current offset, e.g. limits -30 and

@@ -101,7 +101,7 @@ public class Cover : SDKComponent
         }
         else
         {
-            OpenWBuyindow();
+            OpenBuyWindow();
         }
     }
 
@@ -125,7 +125,7 @@ public class Cover : SDKComponent
 
     }
 
-    void OpenWBuyindow()
+    void OpenBuyWindow()
     {
         UnlockWindow.SetActive(true);
         UnlockWindow.GetComponentInChildren<UITween>().SetShow();

@@ -12,7 +12,7 @@ public class Dontde : MonoBehaviour {
     /// Find returns one object per call, so this loops until no object named Tree remains.
     /// </summary>
     [ContextMenu("fgfgd")]
-    void sas()
+    void DestroyTrees()
     {
         while (GameObject.Find("Tree")!=null)
         {

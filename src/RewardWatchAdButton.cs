@@ -57,7 +57,7 @@ public class RewardWatchAdButton : SDKComponent
     /// <summary>
     /// Last applied state; SetAdState runs only when availability changes, not every frame.
     /// </summary>
-    public bool preAdStateFalg = true;
+    public bool preAdStateFlag = true;
     public bool showNoVailableAdDialog = true;
 
     private void Awake()
@@ -69,7 +69,7 @@ public class RewardWatchAdButton : SDKComponent
     {
         // Polls ad readiness every frame.
         adStateFlag = SDKManager.Instance().IsRewardAdReady();
-        if (preAdStateFalg != adStateFlag)
+        if (preAdStateFlag != adStateFlag)
         {
             SetAdState();
         }
@@ -98,7 +98,7 @@ public class RewardWatchAdButton : SDKComponent
             }
         }
 
-        preAdStateFalg = adStateFlag;
+        preAdStateFlag = adStateFlag;
     }
 
     public void OnClickWatchVideo()

@@ -13,7 +13,7 @@ public class SnapTransformValue : MonoBehaviour
         // Snaps each channel on its own, so a zero unit on one channel leaves that channel as it
         // is.
         SnapLocalPosition();
-        SnapLocalRotaiton();
+        SnapLocalRotation();
         SnapLocalScale();
     }
 
@@ -24,7 +24,7 @@ public class SnapTransformValue : MonoBehaviour
         transform.localPosition = snapVector3(transform.localPosition, localPositionSnapUnit);
     }
     [ContextMenu("SnapLocalRotaiton")]
-    public void SnapLocalRotaiton()
+    public void SnapLocalRotation()
     {
         // Euler angles read back in the 0 to 360 range, so snapping works on those values rather
         // than on inspector values such as -90.

@@ -29,11 +29,11 @@ public class UnlockBodyNode : MissionNode
             // still jointed.
             MissionComplete();
             GameObject body = parckAre.center.target.transform.root.gameObject.GetComponent<PartyBus>().nowConnetBody;
-            VehicleSignalManager mainSignanoMan = parckAre.center.target.transform.root.GetComponent<VehicleSignalManager>();
+            VehicleSignalManager mainSignalManager = parckAre.center.target.transform.root.GetComponent<VehicleSignalManager>();
             VehicleSignalManager bodySignal = body.GetComponent<VehicleSignalManager>();
-            if (mainSignanoMan != null)
+            if (mainSignalManager != null)
             {
-                mainSignanoMan.RemoveAdditionSignalManager(bodySignal);
+                mainSignalManager.RemoveAdditionSignalManager(bodySignal);
             }
             // Breaking the joint and making the body kinematic leaves it fixed where it was
             // dropped.

@@ -133,7 +133,7 @@ public class VehicleSignalManager : MonoBehaviour
         inTurnRightIndicator = false;
         InReverse = false;
 
-        FreshVehilceSignalState();
+        FreshVehicleSignalState();
     }
 
     [ContextMenu("CheckItems")]
@@ -160,7 +160,7 @@ public class VehicleSignalManager : MonoBehaviour
         FreshVehicleInputState();
 
 
-        FreshVehilceSignalState();
+        FreshVehicleSignalState();
     }
 
     /// <summary>
@@ -200,16 +200,16 @@ public class VehicleSignalManager : MonoBehaviour
     /// <summary>
     /// 刷新 车辆 灯光状态
     /// </summary>
-    public void FreshVehilceSignalState()
+    public void FreshVehicleSignalState()
     {
-        FreshVehilceSignalState(this, this.signalFlags);
+        FreshVehicleSignalState(this, this.signalFlags);
 
   
 
         for (int i = 0; i < additionSignalManager.Count; i++)
         {
             // Additional managers' flags are driven by this manager's state, not their own.
-            FreshVehilceSignalState(this, additionSignalManager[i].signalFlags);
+            FreshVehicleSignalState(this, additionSignalManager[i].signalFlags);
         }
 
     }
@@ -219,7 +219,7 @@ public class VehicleSignalManager : MonoBehaviour
     /// </summary>
     /// <param name="manager"></param>
     /// <param name="signalFlags"></param>
-    private static void FreshVehilceSignalState(VehicleSignalManager manager, VehicleSignalFlag[] signalFlags)
+    private static void FreshVehicleSignalState(VehicleSignalManager manager, VehicleSignalFlag[] signalFlags)
     {
         if (manager == null || signalFlags == null)
         {

@@ -120,7 +120,7 @@ public class VehicleTypeCameraList : MonoBehaviour
     /// <summary>
     /// Returns the view index of the matching entry, or -1 when none matches.
     /// </summary>
-    public int GetCameraName(VehicleType targetType, bool isCraneControl)
+    public int GetCameraIndex(VehicleType targetType, bool isCraneControl)
     {
         for (int i = 0; i < dataList.Count; i++)
         {

@@ -29,7 +29,7 @@ public class WatchAdToSkipLevelControl : MonoBehaviour {
             for (int i = 0; i < skipButtons.Length; i++)
             {
                 skipButtons[i].onNoAvailable.AddListener(OnAdNoAvailable);
-                skipButtons[i].OnReward.AddListener(OnSkilLevel);
+                skipButtons[i].OnReward.AddListener(OnSkipLevel);
             }
         }
         else
@@ -46,7 +46,7 @@ public class WatchAdToSkipLevelControl : MonoBehaviour {
         InfoWindowsCtrl.AddInfo(gameObject, WatchAdToUnlockItem.noAdsAvailable, string.Empty, true,string.Empty);
     }
 
-    void OnSkilLevel()
+    void OnSkipLevel()
     {
         // Checked again at reward time. Disabling the component marks the skip as used, so
         // CanShowSkipButton refuses a second reward.

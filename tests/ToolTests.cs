@@ -275,7 +275,7 @@ public class ToolTests : GameTest
 
         Go("Tree");
         Go("Tree", Go("Park").transform);
-        GameObject.Find("Keeper").SendMessage("sas");
+        GameObject.Find("Keeper").SendMessage("DestroyTrees");
         Assert.Null(GameObject.Find("Tree"));
         Assert.NotNull(GameObject.Find("Park"));
 
