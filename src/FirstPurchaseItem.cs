@@ -43,8 +43,7 @@ public class FirstPurchaseItem : SDKComponent
 
 
 
-		string info = this.gameObject.name + "-> purchased _> Removead : " + removeAds;
-		Debug.Log (info);
+		Debug.Log (this.gameObject.name + "-> purchased _> Removead : " + removeAds);
 			
 		if (this.removeAds) {
 	

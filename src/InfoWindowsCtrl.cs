@@ -14,7 +14,6 @@ public class InfoWindowsCtrl : MonoBehaviour
         GameObject window = new GameObject("InfoWindow");
         window.transform.SetParent(parent.transform, false);
         window.AddComponent<Text>().text = info;
-        InfoWindowsCtrl ctrl = window.AddComponent<InfoWindowsCtrl>();
-        return ctrl;
+        return window.AddComponent<InfoWindowsCtrl>();
     }
 }

@@ -68,8 +68,7 @@ public class MissionArrow : MonoBehaviour
         point2 = point2.normalized;
         // Angle between car forward and arrow forward, mapped so 90° gives 0 and 0° or 180° gives
         // 1: at 45° angleValue is 0.5, giving x 7.5 and z 10 with the defaults.
-        float fTemp2 = Vector3.Angle(point, point2) - 90;
-        float angleValue = Mathf.Abs(fTemp2) / 90;
+        float angleValue = Mathf.Abs(Vector3.Angle(point, point2) - 90) / 90;
         angleOffset.x = angleValue * value1;
         angleOffset.z = (1 - angleValue) * value2;
     }

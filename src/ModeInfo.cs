@@ -46,14 +46,12 @@ public class ModeInfo : MonoBehaviour {
 	public  Vector3 oldCarPosition()
 	{
 		// Missing keys read as 0, so with nothing stored this returns the origin.
-		Vector3 position = new Vector3 (PlayerPrefs.GetFloat (carPosition_X), PlayerPrefs.GetFloat (carPosition_Y), PlayerPrefs.GetFloat (carPosition_Z));
-		return position;
+		return new Vector3 (PlayerPrefs.GetFloat (carPosition_X), PlayerPrefs.GetFloat (carPosition_Y), PlayerPrefs.GetFloat (carPosition_Z));
 	}
 
 	public Vector3 oldCarAngle()
 	{
-		Vector3 angle = new Vector3 (PlayerPrefs.GetFloat (carAngle_X), PlayerPrefs.GetFloat (carAngle_Y), PlayerPrefs.GetFloat (carAngle_Z));
-		return angle;
+		return new Vector3 (PlayerPrefs.GetFloat (carAngle_X), PlayerPrefs.GetFloat (carAngle_Y), PlayerPrefs.GetFloat (carAngle_Z));
 	}
 
 	// Use this for initialization
@@ -74,8 +72,7 @@ public class ModeInfo : MonoBehaviour {
 
 	public bool IsInFreeMode()
 	{
-		bool isInFreemode = PlayerPrefs.GetInt (IsFreeMode,0)==1;
-		return isInFreemode;
+		return PlayerPrefs.GetInt (IsFreeMode,0)==1;
 	}
 
 	public void SetIsInFreeMode(bool flag)

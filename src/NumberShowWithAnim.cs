@@ -90,7 +90,7 @@ public class NumberShowWithAnim : MonoBehaviour {
 
 			money=targetNumber;
 			// Starts from the text on screen, which must be a plain integer or int.Parse throws.
-			int startValue=int.Parse(text.text.ToString());
+			int startValue=int.Parse(text.text);
 
 
 			StartCoroutine (DoAnim (text,startValue,targetNumber,1, delegate() {

@@ -73,14 +73,11 @@ public class TerrainDataViewer : MonoBehaviour
     {
         if (targetTerrain != null)
         {
-            List<TreePrototype> temp = new List<TreePrototype>();
-            temp.AddRange(targetTerrain.terrainData.treePrototypes);
-
             prefabs.Clear();
 
-            for (int i = 0; i < temp.Count; i++)
+            for (int i = 0; i < targetTerrain.terrainData.treePrototypes.Length; i++)
             {
-                prefabs.Add(temp[i].prefab);
+                prefabs.Add(targetTerrain.terrainData.treePrototypes[i].prefab);
             }
 
             treeCount = targetTerrain.terrainData.treeInstanceCount;

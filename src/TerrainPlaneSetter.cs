@@ -284,13 +284,8 @@ public class TerrainPlaneSetter : MonoBehaviour
     [ContextMenu("SetToTestPosition")]
     public void SetToTestPosition()
     {
-        string info = "old Position " + testTransform.position.ToString("F6");
-       
-
         // Moves the test transform onto the terrain surface at the test index.
         testTransform.position = TerrainToWorldPosition(new Vector3(testXIndex, GetToTargetPositionHeight(), testYIndex));
-
-        info += " new Position " + testTransform.position.ToString("F6");
     }
 
     /// <summary>

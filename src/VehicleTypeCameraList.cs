@@ -79,14 +79,12 @@ public class VehicleTypeCameraList : MonoBehaviour
     public string GetCameraName(int step, VehicleType targetType, bool isCraneControl)
     {
         string name = string.Empty;
-        int index = 0;
         for (int i = 0; i < dataList.Count; i++)
         {
             string newName = dataList[i].GetCameraName(step, targetType, isCraneControl);
             if (dataList[i].isCurrentVehicle == true)
             {
                 name = newName;
-                index = i;
             }
         }
         CheckDriver(name);

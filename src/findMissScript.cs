@@ -19,8 +19,6 @@ public Transform gameobj;
 
 	[ContextMenu("findMissScript1")]
 	public void findMissScript1 () {
-		int i = gameobj.childCount;
-		List<Component> list = new List<Component> ();
 		//searchall
 		MonoBehaviour[] all = gameobj.GetComponents<MonoBehaviour> ();
 		//log
