@@ -73,11 +73,13 @@ public class TerrainDataViewer : MonoBehaviour
     {
         if (targetTerrain != null)
         {
+            TreePrototype[] treePrototypes = targetTerrain.terrainData.treePrototypes;
+
             prefabs.Clear();
 
-            for (int i = 0; i < targetTerrain.terrainData.treePrototypes.Length; i++)
+            for (int i = 0; i < treePrototypes.Length; i++)
             {
-                prefabs.Add(targetTerrain.terrainData.treePrototypes[i].prefab);
+                prefabs.Add(treePrototypes[i].prefab);
             }
 
             treeCount = targetTerrain.terrainData.treeInstanceCount;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Editor helper run from the component context menu; it looks only at components on gameobj
